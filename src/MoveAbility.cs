@@ -66,7 +66,7 @@ public class MoveAbility : PassiveAbility
             Ray ray = new Ray(animal.transform.position + Vector3.up * 0.2f, Vector3.down);
             if (Physics.Raycast(ray, out hit, 10, layerMask))
             {
-                Vector3 dir = Vector3.Cross(hit.normal, animal.transform.right);
+                Vector3 dir = Vector3.Cross(animal.transform.right, hit.normal);
                 animal.transform.LookAt(animal.transform.position + dir, hit.normal);
             }
         }

@@ -1,0 +1,6 @@
+/// <summary>
+/// Switched off at the ghost stage.
+/// </summary>
+public class DrinkAbility : ActiveAbility
+{
+}

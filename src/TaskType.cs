@@ -1,0 +1,10 @@
+namespace LANRIDOR
+{
+    public enum TaskType
+    {
+        MoveFemaleToHome,
+        MakeAChild,
+        GrowAChild,
+        Grow
+    }
+}
