@@ -53,7 +53,9 @@ public static class Scene
         var endurance = Ability<Endurance>(playerObject);
         endurance.perLevelMaxValues = Levels(100, 20);
         endurance.lowValue = 20;
-        Ability<Sleepinness>(playerObject).lowValue = 10;
+        var sleepiness = Ability<Sleepinness>(playerObject);
+        sleepiness.lowValue = 10;
+        sleepiness.fallRate = 0.5f;
         var move = Ability<MoveAbility>(playerObject);
         move.moveSpeed = 2;
         move.rotateToGround = true;
@@ -87,7 +89,7 @@ public static class Scene
             changeModel = true,
             model = models[i],
             mouthPositionRise = mouths[i],
-            price = i * 200,
+            price = i * 150,
             persentWorkStatOfBase = 1 << i,
             canHowl = i > 0,
             canMakeChild = i < 2
@@ -103,7 +105,7 @@ public static class Scene
         var enemyObject = Body("Enemy", new Vector3(0, 0, 5));
         var enemy = enemyObject.AddComponent<Animal>();
         enemy.side = Animal.Side.Enemie;
-        enemy.calorific = 30;
+        enemy.calorific = 25;
         Model(enemyObject, "Model", 1);
         Ability<Health>(enemyObject).maxValue = 30;
         var enemyAttack = Ability<AttackAbility>(enemyObject);
