@@ -31,6 +31,8 @@ public class Host
         PlayerPrefs.Load(prefsFile);
         Application.loadedLevel = 1;
         Scene.Build(!freeMode);
+        // The first frame starts the scripts, as the engine does before any input comes.
+        Engine.Run(Engine.Step);
     }
 
     public void Exit()

@@ -71,8 +71,6 @@ namespace UnityEngine
             return new Quaternion(s.x, s.y, s.z, (float)Math.Cos(half));
         }
 
-        public static Quaternion Inverse(Quaternion q) { return new Quaternion(-q.x, -q.y, -q.z, q.w); }
-
         public static Quaternion operator *(Quaternion a, Quaternion b)
         {
             return new Quaternion(
