@@ -51,7 +51,7 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        public Dictionary<string, object> parameters { get; } = new Dictionary<string, object>();
+        Dictionary<string, object> parameters = new Dictionary<string, object>();
 
         public void SetBool(string name, bool value) { parameters[name] = value; }
         public void SetTrigger(string name) { parameters[name] = true; }
