@@ -96,6 +96,10 @@ public class AbilitiesShop : MonoBehaviour
             {
                 u.ability.AddDeactivator(this);
             }
+            else
+            {
+                u.ability.RemoveDeactivator(this);
+            }
         }
     }
 

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// A child of the player. Until it grows it shows the time left on its parent's timer bar, and
-/// when that runs out all the children starve. A newborn counts in the saved childsCount.
+/// when that runs out all the children starve.
 /// </summary>
 public class ChildAbility : Ability
 {
@@ -18,12 +18,6 @@ public class ChildAbility : Ability
     {
         base.Start();
         childsBirthTime = Time.time;
-        // Restored children have no parent female and are counted already.
-        if (parentFemale != null)
-        {
-            parent.childsCount++;
-            PlayerPrefs.SetInt("childsCount", parent.childsCount);
-        }
     }
 
     protected override void Update()

@@ -113,7 +113,7 @@ public class Health : StatAbility
             lastDamage = Time.time;
 
             // The last rise stage takes no damage, so no flash is shown there.
-            if (riseAbillity.selected != riseAbillity.riseizable.Length - 1)
+            if (riseAbillity == null || riseAbillity.selected != riseAbillity.riseizable.Length - 1)
             {
 
                 // damageFade stops a second fade coroutine from starting while one is running.
@@ -193,7 +193,7 @@ public class Health : StatAbility
         lastShot = true;
         damageFade = true;
         var t = Time.time + 0.3f;
-        var fadeColor = Color.white;
+        var fadeColor = Color.red;
         fadeColor.a = 1;
         // Alpha falls linearly from 1 to 0 over 0.3 seconds. Halfway (0.15 s) gives progress 0.5,
         // so alpha is 0.5.

@@ -164,6 +164,8 @@ public class MakeChildAbility : ActiveAbility
         {
             MakeChild(female);
         }
+        this.childsCount += childsCount + 1;
+        PlayerPrefs.SetInt("childsCount", this.childsCount);
 				if (female != null) { 
 						getAllysAbility.allies.Remove (female);
 						getAllysAbility.alliesCount--;

@@ -71,6 +71,7 @@ public class RiseAbillity : Ability {
         if (set < this.riseizable.Length)
         {
             selected = set;
+            GameObject model = this.riseizable[selected].model;
             this.grabAbility.mouth = this.riseizable[selected].mouthPositionRise;
             if (this.grabAbility.foodInMouth != null)
             {
@@ -101,11 +102,12 @@ public class RiseAbillity : Ability {
                     newModel.transform.localScale = this.startModel.transform.localScale;
                     this.startModel.SetActive(false);
                     this.startModel = newModel;
+                    model = newModel;
                 }
             }
-            Player.Instance.animator = this.riseizable[selected].model.GetComponentInChildren<Animator>();
-            Player.Instance.GetSize();
-            this.customizeAbillity.startModel = this.riseizable[selected].model;
+            animal.animator = model.GetComponentInChildren<Animator>();
+            animal.GetSize();
+            this.customizeAbillity.startModel = model;
             // Customization is reapplied for every stage except the ghost.
             if (this.selected < this.riseizable.Length-1)
             {

@@ -109,13 +109,13 @@ public class SkinsShop : MonoBehaviour {
             SelectSkin(index);
         }
 
-        // All labels are reset first, so only the requested index ends up showing "Selected".
+        // All labels are reset first, so only the selected skin ends up showing "Selected".
         foreach (var skinsItem in skinsItems)
         {
             skinsItem.stateText.text = "Select";
         }
 
-        skinsItems[index].stateText.text = "Selected";
+        skinsItems[selectedSkin].stateText.text = "Selected";
     }
 
 }

@@ -53,9 +53,9 @@ public class SuperAttackAbility : ActiveAbility
             animal.animator.SetTrigger("specialAttack");
             foreach (var collidedObject in triggerCollider.collidedObjects)
             {
-                // The loop stops at the first null entry, so entries after it are not hit.
+                // A destroyed entry is skipped, and the entries after it are still hit.
                 if (collidedObject == null)
-                    break;
+                    continue;
                 var enemyAnimal = collidedObject.GetComponent<Animal>();
                 if (enemyAnimal != null)
                 {

@@ -19,7 +19,7 @@ public class CombatTests : Session
         Assert.Equal(80, health.Value);
         Do("leave Enemy", "wait 0.5");
         Assert.InRange(fader.color.a, 0, 0.1f);
-        Assert.Equal(1, fader.color.g);
+        Assert.Equal(0, fader.color.g);
         Do("wait 1.5");
         Assert.Equal(new Color(1, 0, 0, 0), fader.color);
     }
@@ -49,7 +49,8 @@ public class CombatTests : Session
         Do("wait 0.5", "click SuperAttack");
         Assert.Contains("SuperAttack is not shown", Output);
         Do("send AbilitiesShop Upgrade 3", "send AbilitiesShop Upgrade 3", "send AbilitiesShop Upgrade 3", "send AbilitiesShop Upgrade 3");
-        Do("touch Enemy", "wait 0.1");
+        // The eaten meat stays in reach as a destroyed entry ahead of the enemy.
+        Do("touch Meat1", "click Eat", "touch Enemy", "wait 0.1");
         Assert.True(Shown("HUD/Attack"));
         Assert.True(Shown("HUD/SuperAttack"));
 

@@ -32,6 +32,21 @@ public class RiseTests : Session
     }
 
     [Fact]
+    public void StageMadeByInstantiatingAnimatesAndWearsTheSkinOnItsNewModel()
+    {
+        Start();
+        Do("wait 0.5");
+        // The stage's model is then an active prefab.
+        Ability<RiseAbillity>().riseizable[1].changeByInstantiating = true;
+        Ability<RiseAbillity>().riseizable[1].model.SetActive(true);
+        Do("send RiseShop BuyRise");
+        var model = Ability<RiseAbillity>().startModel;
+        Assert.Equal("Model1(Clone)", model.name);
+        Assert.Same(model.GetComponent<Animator>(), Player.Instance.animator);
+        Assert.Equal("brown", model.GetComponent<Renderer>().material.name);
+    }
+
+    [Fact]
     public void ShortOfMoneyTheStageStays()
     {
         Prefs("int money 100");

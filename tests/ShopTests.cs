@@ -44,6 +44,9 @@ public class ShopTests : Session
         Assert.Equal(0, Ability<CustomizeAbillity>().selected);
         Assert.False(Ability<CustomizeAbillity>().customizable[1].bought);
         Assert.Equal("brown", Find<Renderer>("Player/Model0").material.name);
+        var items = GameObject.Find("SkinsShop/Skins").GetComponentsInChildren<SkinShopItem>();
+        Assert.Equal("Selected", items[0].stateText.text);
+        Assert.Equal("Select", items[1].stateText.text);
     }
 
     [Fact]
@@ -96,12 +99,20 @@ public class ShopTests : Session
     }
 
     [Fact]
-    public void UnboughtAbilityStaysOffAtAStageThatHowls()
+    public void AbilityIsOnAtAStageThatHowlsOnlyForASkinThatBoughtIt()
     {
+        Prefs("int Ability_HowlAbility_skin1_bought 1");
         Start();
         Do("wait 0.5", "send RiseShop BuyRise", "wait 0.1");
         Assert.False(Ability<HowlAbility>().gameObject.activeSelf);
         Assert.False(Shown("HUD/Howl"));
+
+        // The shop screen is opened again after the skin changes.
+        Do("send SkinsShop SelectSkin 1");
+        GameObject.Find("AbilitiesShop").SetActive(false);
+        GameObject.Find("AbilitiesShop").SetActive(true);
+        Do("wait 0.1");
+        Assert.True(Ability<HowlAbility>().gameObject.activeSelf);
     }
 
     [Fact]

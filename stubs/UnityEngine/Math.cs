@@ -127,6 +127,7 @@ namespace UnityEngine
 
         public static Color black { get { return new Color(0, 0, 0); } }
         public static Color white { get { return new Color(1, 1, 1); } }
+        public static Color red { get { return new Color(1, 0, 0); } }
 
         public static Color Lerp(Color from, Color to, float t)
         {
