@@ -74,18 +74,18 @@ public class AbilitiesShop : MonoBehaviour
             if (u.ability == null)
                 u.Awake();
             var level = PlayerPrefs.GetInt(AbilityName(u.ability, selectedSkin) + "_level");
-            int aa = 0;
+            int freeLevels = 0;
             // Each time the skin lists this upgrade adds one free level. Stored 2 plus one listing
             // gives level 3.
             for (int i = 0; i < skin.upgradableAbility.Length; i++)
             {
                 if (skin.upgradableAbility[i] == u)
                 {
-                    aa++;
+                    freeLevels++;
                 }
             }
 
-            u.ability.level = level + aa;
+            u.ability.level = level + freeLevels;
        
             u.ability.UpdateLevel();
         }
@@ -110,17 +110,17 @@ public class AbilitiesShop : MonoBehaviour
         {
             // Subtracts the skin's free levels so only bought levels are stored. This must mirror
             // LoadPlayerPrefs.
-            int aa = 0;
+            int freeLevels = 0;
             for (int i = 0; i < skin.upgradableAbility.Length; i++)
             {
                 if (skin.upgradableAbility[i] == u)
                 {
-                    aa++;
+                    freeLevels++;
                 }
             }
             
                 
-            PlayerPrefs.SetInt(AbilityName(u.ability, selectedSkin) + "_level", u.ability.level - aa);
+            PlayerPrefs.SetInt(AbilityName(u.ability, selectedSkin) + "_level", u.ability.level - freeLevels);
             
         }
         
@@ -145,11 +145,11 @@ public class AbilitiesShop : MonoBehaviour
                 ability.level++;
                 ability.UpdateLevel();
 
-                var statAbillity = ability as StatAbility;
-                if (statAbillity != null)
+                var statAbility = ability as StatAbility;
+                if (statAbility != null)
                 {
                     // Refills the stat to its new maximum after the upgrade.
-                    statAbillity.UpdateToMaxValue();
+                    statAbility.UpdateToMaxValue();
                 }
                 SavePlayerPrefs();
 

@@ -25,11 +25,11 @@ public class Endurance : StatAbility
 
         var changing = regenRate;
 
-        var mouthV = Mathf.Abs(moveAbility.moveDirection.y);
+        var verticalMove = Mathf.Abs(moveAbility.moveDirection.y);
         
-        if(mouthV > 0)
+        if(verticalMove > 0)
         {
-            if(mouthV > 0.5f)
+            if(verticalMove > 0.5f)
                 changing = 0;
             else
                 changing = regenRate / 2f;

@@ -83,27 +83,28 @@ public class Health : StatAbility
     {
         if (Value == 0f)
             return false;
-        float G;
+        float damageFactor;
 
         // Incoming damage is divided by the current rise stage's persentWorkStatOfBase. For
-        // example, 2 halves a hit of 10 to 5. At the last stage G is 0, so damage is ignored.
+        // example, 2 halves a hit of 10 to 5. At the last stage damageFactor is 0, so damage is
+        // ignored.
         if (riseAbillity != null)
         {
 
-            G = 1 / riseAbillity.riseizable[riseAbillity.selected].persentWorkStatOfBase;
+            damageFactor = 1 / riseAbillity.riseizable[riseAbillity.selected].persentWorkStatOfBase;
 
             if (riseAbillity.selected == riseAbillity.riseizable.Length - 1)
             {
-                G = 0;
+                damageFactor = 0;
             }
 
         }
         else
         {
-            G = 1;
+            damageFactor = 1;
         }
 
-        Value -= damage * G;
+        Value -= damage * damageFactor;
         if (playerAbility)
         {
             if (getAllysAbility != null && isAttack && Random.value < 0.1f)
@@ -179,10 +180,10 @@ public class Health : StatAbility
                 // A dead ally leaves the player's ally list, and the persisted ally count drops.
                 if (allyAbility.isAlly)
                 {
-                    var allyAbilities = Player.Instance.GetAbility<GetAllysAbility>();
-                    allyAbilities.allies.Remove(allyAbility);
-                    allyAbilities.alliesCount--;
-                    PlayerPrefs.SetInt("alliesCount", allyAbilities.alliesCount);
+                    var playerGetAllysAbility = Player.Instance.GetAbility<GetAllysAbility>();
+                    playerGetAllysAbility.allies.Remove(allyAbility);
+                    playerGetAllysAbility.alliesCount--;
+                    PlayerPrefs.SetInt("alliesCount", playerGetAllysAbility.alliesCount);
                 }
             }
         }

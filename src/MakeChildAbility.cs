@@ -302,16 +302,16 @@ public class MakeChildAbility : ActiveAbility
 			ChildAbility child = ch;
 				child.GrowUp ();
 
-				AllyAbility otherAI = child.GetAbility<AllyAbility> ();
-				if (otherAI != null) {
- 						otherAI.ForceStart();
+				AllyAbility allyAbility = child.GetAbility<AllyAbility> ();
+				if (allyAbility != null) {
+ 						allyAbility.ForceStart();
 
 						// Saved grown children are grown again but not re-added as allies. Only
 						// restored unfed children become allies here.
 						if(!grownChilds.Exists(o => o.child == child))
 						{
-							otherAI.SetAlly (animal);
-							getAllysAbility.allies.Add (otherAI);
+							allyAbility.SetAlly (animal);
+							getAllysAbility.allies.Add (allyAbility);
 						}
 				}
 			}

@@ -38,7 +38,7 @@ public class RiseAbillity : Ability {
         makeChildAbility = GetAbility<MakeChildAbility>();
         // Runs before the saved stage is loaded, with selected at its serialized value. SetCustom
         // checks again later.
-        ChectGhostPartner();
+        CheckGhostPartner();
 
         if (animal == Player.Instance)
         {
@@ -66,7 +66,7 @@ public class RiseAbillity : Ability {
     {
         // Holds the saved stage from before this call. After saving it is compared again, so Grow
         // progress is awarded only on a real change outside the menu.
-        int tempSelected = PlayerPrefs.GetInt("Riseizable_" + this.GetType() + "_selected");
+        int selectedBefore = PlayerPrefs.GetInt("Riseizable_" + this.GetType() + "_selected");
         // An out-of-range stage applies nothing, but the current state is still saved.
         if (set < this.riseizable.Length)
         {
@@ -85,9 +85,9 @@ public class RiseAbillity : Ability {
                 // takes its place, parent and scale.
                 if (this.riseizable[selected].changeByInstantiating == false)
                 {
-                    foreach (Riseizable iterator in this.riseizable)
+                    foreach (Riseizable stage in this.riseizable)
                     {
-                        iterator.model.SetActive(false);
+                        stage.model.SetActive(false);
                     }
                     this.riseizable[selected].model.SetActive(true);
                 }
@@ -150,14 +150,14 @@ public class RiseAbillity : Ability {
             {
                 SetGhost(false);
             }
-            ChectGhostPartner();
+            CheckGhostPartner();
         }
         SavePlayerPrefs();
         //Mission progress
 
      
         int selectedNow = PlayerPrefs.GetInt("Riseizable_" + this.GetType() + "_selected");
-	if(tempSelected != selectedNow && inMenu == false)
+	if(selectedBefore != selectedNow && inMenu == false)
         {
 			Mission.Progress(TaskType.Grow, 1);
 			MissionManager.Instance.NextLevelMission();
@@ -177,11 +177,11 @@ public class RiseAbillity : Ability {
 	
     public virtual bool BuyCustom(int index)
     {
-        Riseizable temp = this.riseizable[index];
+        Riseizable stage = this.riseizable[index];
         // A purchase is attempted only for a stage not yet owned.
-        if (temp.bought == false && LANRIDOR.GameManager.Instance.Buy(temp.price) == true)
+        if (stage.bought == false && LANRIDOR.GameManager.Instance.Buy(stage.price) == true)
         {
-            temp.bought = true;
+            stage.bought = true;
             LANRIDORFlurry.Instance.pSetEventKeyVal("Buy Item", "Wolf rise" + index);
             this.selected = index;
             this.SetCustom(this.selected);
@@ -210,14 +210,14 @@ public class RiseAbillity : Ability {
         SavePlayerPrefs();
     }
 
-    void SetGhost(bool activrGhost)
+    void SetGhost(bool activeGhost)
     {
         for (int i = 0; i < ghostDeactiveteAbility.Length; i++)
         {
             // Listed objects are hidden while a ghost and shown otherwise.
-            ghostDeactiveteAbility[i].gameObject.SetActive(!activrGhost);
+            ghostDeactiveteAbility[i].gameObject.SetActive(!activeGhost);
         }
-        if(activrGhost == true)
+        if(activeGhost == true)
         {
             grabAbility.AddDeactivator(this);
             eatAbility.AddDeactivator(this);
@@ -233,7 +233,7 @@ public class RiseAbillity : Ability {
         }
     }
 
-    void ChectGhostPartner()
+    void CheckGhostPartner()
     {
         // The ghost ally is shown only at the first stage, placed 1 to 1.5 units off the player on
         // x and z. It is hidden at every other stage.

@@ -114,9 +114,9 @@ public class RiseShop : MonoBehaviour
             int index = (selectedSkin + i) % customize.riseizable.Length;
             RiseShopItem skinsItem = skinsItems[i];
             Rise skin = skinsRise[index];
-            Riseizable customizable = customize.riseizable[index];
+            Riseizable riseizable = customize.riseizable[index];
             skinsItem.skin = skin;
-            skinsItem.riseizable = customizable;
+            skinsItem.riseizable = riseizable;
             skinsItem.Initialize();
         }
         if (selectedSkin+1 == customize.riseizable.Length)
