@@ -60,10 +60,7 @@ public class AbilitiesShop : MonoBehaviour
     /// </summary>
     string AbilityName(Ability ability, int skin)
     {
-
-        var key = "Ability_" + ability.GetType().FullName + "_skin" + selectedSkin;
-
-        return key;
+        return "Ability_" + ability.GetType().FullName + "_skin" + selectedSkin;
     }
 
     void LoadPlayerPrefs()

@@ -223,10 +223,6 @@ public class MakeChildAbility : ActiveAbility
 
 	public void RemoveGrownChild(ChildAbility grownChild)
 	{
-		int currentGrownChildsCount = PlayerPrefs.GetInt ("grownChildsCount");
-		GrownChild gc = new GrownChild(grownChild, grownChild.animal.transform.position);
-
-		 
 		for( int i = 0; i < grownChilds.Count; i++)
 		{
 			if(grownChilds[i].child == grownChild)
@@ -250,7 +246,7 @@ public class MakeChildAbility : ActiveAbility
     /// </summary>
     ChildAbility MakeChild(AllyAbility female)
     {
-        GameObject childObj = Instantiate(GamePrefabs.Instance.childBot, animal.transform.position + 0.1f * Vector3.up, Quaternion.identity) as GameObject;
+        GameObject childObj = Instantiate(GamePrefabs.Instance.childBot, animal.transform.position + 0.1f * Vector3.up, Quaternion.identity);
         Animal childAnimal = childObj.GetComponent<Animal>();
         ChildAbility childAbility = childAnimal.GetAbility<ChildAbility>();
         childs.Add(childAbility);
@@ -298,8 +294,7 @@ public class MakeChildAbility : ActiveAbility
 	
 	public void StartGrowUp()
 	{
-			foreach (ChildAbility ch in childs) {
-			ChildAbility child = ch;
+			foreach (ChildAbility child in childs) {
 				child.GrowUp ();
 
 				AllyAbility allyAbility = child.GetAbility<AllyAbility> ();

@@ -97,7 +97,7 @@ public class RiseAbillity : Ability {
                 }
                 else
                 {
-                    GameObject newModel = Instantiate(this.riseizable[selected].model, this.startModel.transform.position, this.startModel.transform.rotation) as GameObject;
+                    GameObject newModel = Instantiate(this.riseizable[selected].model, this.startModel.transform.position, this.startModel.transform.rotation);
                     newModel.transform.parent = this.startModel.transform.parent;
                     newModel.transform.localScale = this.startModel.transform.localScale;
                     this.startModel.SetActive(false);
