@@ -71,7 +71,7 @@ public abstract class Session : IDisposable
     {
         Console.SetOut(console);
         File.Delete(prefs);
-        // The engine logs what a script throws, and no job may throw.
+        // The engine logs what a script throws, and no run may throw.
         Assert.DoesNotContain("Exception:", Output);
     }
 }
